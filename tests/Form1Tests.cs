@@ -14,26 +14,21 @@ namespace PhotoCopyTool.Tests
     /// </summary>
     public class Form1Tests
     {
-        static Form1 Open(bool isAutoRun, params PhotoCopy[] rows)
+        /// <summary>
+        /// Opens the window on the given rows, saved as data.xml, runs the test and closes the
+        /// window, as the user would, whatever the outcome.
+        /// </summary>
+        static void WithForm(Action<Form1> test, bool isAutoRun, params PhotoCopy[] rows)
         {
             XmlData.XmlFile = Path.Combine(PhotoCopyTests.NewDir(), "data.xml");
             XmlData.PhotoCopyList = rows.ToList();
             XmlData.SaveXml();
             XmlData.PhotoCopyList = new List<PhotoCopy>();
             var form = new Form1 { isAutoRun = isAutoRun };
-            form.Show();
-            Pump(() => false, 300);
-            return form;
-        }
-
-        /// <summary>
-        /// Runs the test on an open window and closes it, as the user would, whatever the outcome.
-        /// </summary>
-        static void WithForm(Action<Form1> test, bool isAutoRun, params PhotoCopy[] rows)
-        {
-            var form = Open(isAutoRun, rows);
             try
             {
+                form.Show();
+                Pump(() => false, 300);
                 test(form);
             }
             finally
