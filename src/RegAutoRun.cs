@@ -42,7 +42,10 @@ namespace PhotoCopyTool
             {
                 // True only on an exact match, so an entry for a moved exe reads false; any error
                 // also reads false.
-                return (string)Registry.CurrentUser.OpenSubKey(runKey, true).GetValue(AppName) == KeyValue;
+                using (var reg = Registry.CurrentUser.OpenSubKey(runKey, true))
+                {
+                    return (string)reg.GetValue(AppName) == KeyValue;
+                }
             }
             catch (Exception)
             {
@@ -59,15 +62,17 @@ namespace PhotoCopyTool
         {
             try
             {
-                var reg = Registry.CurrentUser.OpenSubKey(runKey, true);
-                if (flag)
+                using (var reg = Registry.CurrentUser.OpenSubKey(runKey, true))
                 {
-                    reg.SetValue(AppName, KeyValue);
-                }
-                else
-                {
-                    // Errors, such as a missing value, are swallowed.
-                    reg.DeleteValue(AppName);
+                    if (flag)
+                    {
+                        reg.SetValue(AppName, KeyValue);
+                    }
+                    else
+                    {
+                        // Errors, such as a missing value, are swallowed.
+                        reg.DeleteValue(AppName);
+                    }
                 }
             }
             catch (Exception)

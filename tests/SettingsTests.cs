@@ -46,22 +46,31 @@ namespace PhotoCopyTool.Tests
         {
             const string runKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
             var existed = Registry.CurrentUser.OpenSubKey(runKey) != null;
-            using (var key = Registry.CurrentUser.CreateSubKey(runKey))
+            Registry.CurrentUser.CreateSubKey(runKey).Close();
+            // Under Mono, closing a key invalidates other handles to it, so each read opens its own.
+            object Read()
             {
-                var before = key.GetValue(RegAutoRun.AppName);
-                try
+                using (var key = Registry.CurrentUser.OpenSubKey(runKey, true))
                 {
-                    RegAutoRun.State = true;
-                    Assert.Equal($"\"{RegAutoRun.AppFile}\" -auto", key.GetValue(RegAutoRun.AppName));
-                    Assert.True(RegAutoRun.State);
-
-                    RegAutoRun.State = false;
-                    Assert.Null(key.GetValue(RegAutoRun.AppName));
-                    Assert.False(RegAutoRun.State);
+                    return key.GetValue(RegAutoRun.AppName);
                 }
-                finally
+            }
+            var before = Read();
+            try
+            {
+                RegAutoRun.State = true;
+                Assert.Equal($"\"{RegAutoRun.AppFile}\" -auto", Read());
+                Assert.True(RegAutoRun.State);
+
+                RegAutoRun.State = false;
+                Assert.Null(Read());
+                Assert.False(RegAutoRun.State);
+            }
+            finally
+            {
+                if (before != null)
                 {
-                    if (before != null)
+                    using (var key = Registry.CurrentUser.OpenSubKey(runKey, true))
                     {
                         key.SetValue(RegAutoRun.AppName, before);
                     }
