@@ -27,8 +27,8 @@ namespace PhotoCopyTool
                 using (StreamReader sr = new StreamReader(filename, System.Text.Encoding.UTF8))
                 using (var reader = XmlReader.Create(sr, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
                 {
-                    var serializer2 = new XmlSerializer(PhotoCopyList.GetType());
-                    PhotoCopyList = serializer2.Deserialize(reader) as List<PhotoCopy>;
+                    var serializer = new XmlSerializer(PhotoCopyList.GetType());
+                    PhotoCopyList = serializer.Deserialize(reader) as List<PhotoCopy>;
                 }
             }
         }
@@ -41,11 +41,11 @@ namespace PhotoCopyTool
         {
             using (TextWriter writer = new StreamWriter(filename, false, System.Text.Encoding.UTF8))
             {
-                var serializer2 = new XmlSerializer(PhotoCopyList.GetType());
+                var serializer = new XmlSerializer(PhotoCopyList.GetType());
                 var ns = new XmlSerializerNamespaces();
                 // Only adds a prefix declaration to the root; element names are unchanged.
                 ns.Add("Name", "PhotoCopy");
-                serializer2.Serialize(writer, PhotoCopyList, ns);
+                serializer.Serialize(writer, PhotoCopyList, ns);
             }
         }
     }
