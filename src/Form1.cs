@@ -120,7 +120,7 @@ namespace PhotoCopyTool
                 else
                 {
                     progressBar1.Maximum = e.Count;
-                    progressBar1.Value = e.Total;
+                    progressBar1.Value = e.Current;
                 }
             }));
         }

@@ -13,13 +13,13 @@ namespace PhotoCopyTool
     public class PhotoCopy
     {
         /// <summary>
-        /// Msg carries a log line; progress events have a null Msg, with Total as the 1-based file
-        /// position and Count as the file count.
+        /// Msg carries a log line; progress events have a null Msg, with Current as the 1-based
+        /// file position and Count as the file count.
         /// </summary>
         public class CopyfileEventArgs : EventArgs
         {
             public string Msg { get; private set; }
-            public int Total { get; set; }
+            public int Current { get; set; }
             public int Count { get; set; }
             public CopyfileEventArgs(string msg)
             {
@@ -169,7 +169,7 @@ namespace PhotoCopyTool
                 var dstfile = GetDstfile(srcfile);
 
                 WriteLog($"复制文件: {i + 1}/{files.Length} {srcfile} -> {(dstfile ?? "已存在，跳过！")}");
-                CopyfileEvent?.Invoke(new CopyfileEventArgs(null) { Total = i + 1, Count = files.Length });
+                CopyfileEvent?.Invoke(new CopyfileEventArgs(null) { Current = i + 1, Count = files.Length });
 
                 if (dstfile != null)
                 {

@@ -61,7 +61,7 @@ namespace PhotoCopyTool.Tests
             Assert.Equal("a", File.ReadAllText(Path.Combine(day, "IMG_A.jpg")));
             Assert.Equal("bb", File.ReadAllText(Path.Combine(day, "IMG_B.JPG")));
             Assert.Equal(2, events.Count(e => e.Msg != null && e.Msg.Contains("复制文件:")));
-            Assert.Equal(new[] { "1/2", "2/2" }, events.Where(e => e.Msg == null).Select(e => $"{e.Total}/{e.Count}"));
+            Assert.Equal(new[] { "1/2", "2/2" }, events.Where(e => e.Msg == null).Select(e => $"{e.Current}/{e.Count}"));
         }
 
         [Fact]
